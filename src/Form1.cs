@@ -23,7 +23,7 @@ namespace WMbusConcentratorLocation
         /// <summary>
         /// Site name to the meters heard there; names are kept unique by buttonAddSite_Click.
         /// </summary>
-        private Dictionary<string, List<Site>> data = new Dictionary<string, List<Site>>();
+        public Dictionary<string, List<Site>> data = new Dictionary<string, List<Site>>();
         /// <summary>
         /// The same list object as one entry in data, so the reader thread's additions land in the
         /// stored session directly.
@@ -153,9 +153,10 @@ namespace WMbusConcentratorLocation
                         currSite[i].count++;
                         currSite[i].time = now;
                         currSite[i].signal = rssi;
-                        // Row i of the grid is assumed to match currSite[i]; loadSite leaves
-                        // excluded meters out of the grid, which can break that match.
-                        Invoke(new gridRowUpdateCallback(gridRowUpdate), new object[] { gridSite, i, rssi, now, currSite[i].count });
+                        // loadSite leaves excluded meters out of the grid, so the meter's row is
+                        // the number of shown meters listed before it.
+                        int row = currSite.Take(i).Count(s => !excludeMeters.ContainsKey(s.serial) || !excludeMeters[s.serial]);
+                        Invoke(new gridRowUpdateCallback(gridRowUpdate), new object[] { gridSite, row, rssi, now, currSite[i].count });
                         return;
                     }
                 }
@@ -345,7 +346,8 @@ namespace WMbusConcentratorLocation
 
                 foreach (DataGridViewRow row in listSites.Rows)
                 {
-                    if (row.Cells[0].Value.Equals(site))
+                    // Mono raises SelectionChanged again for the cell that is already current.
+                    if (row.Cells[0].Value.Equals(site) && listSites.CurrentCell != row.Cells[0])
                     {
                         listSites.CurrentCell = row.Cells[0];
                     }
@@ -423,6 +425,10 @@ namespace WMbusConcentratorLocation
 
         private void listSites_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Mono raises this with no selection when rows are cleared, and before a new row's
+            // values are set.
+            if (listSites.SelectedCells.Count == 0 || listSites.SelectedCells[0].Value == null)
+                return;
             loadSite(listSites.SelectedCells[0].Value.ToString());
         }
 

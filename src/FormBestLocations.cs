@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -16,17 +17,17 @@ namespace WMbusConcentratorLocation
         }
 
         /// <summary>
-        /// ShowDialog blocks until the dialog is closed, so the work item is queued only after
-        /// that.
+        /// ShowDialog blocks until the dialog is closed, so the grid is filled before it, on the
+        /// UI thread, each time the dialog opens.
         /// </summary>
         public void ShowIt()
         {
+            ReadDevice(null);
             ShowDialog();
-            ThreadPool.QueueUserWorkItem(new WaitCallback(ReadDevice));
         }
         /// <summary>
-        /// Collects the serials flagged true in the main form's excludeMeters. It runs on a pool
-        /// thread while the UI thread can still change that dictionary.
+        /// Collects the serials flagged true in the main form's excludeMeters, then lists each
+        /// site with the number of its other meters, the site that sees the most first.
         /// </summary>
         private void ReadDevice(object state)
         {
@@ -35,6 +36,11 @@ namespace WMbusConcentratorLocation
             {
                 if (p.Value)
                     exclude.Add(p.Key);
+            }
+            dataGridBest.Rows.Clear();
+            foreach (KeyValuePair<string, int> p in Form1.global.data.ToDictionary(p => p.Key, p => p.Value.Count(s => !exclude.Contains(s.serial))).OrderByDescending(p => p.Value))
+            {
+                dataGridBest.Rows.Add(new object[] { p.Key, p.Value });
             }
         }
 
