@@ -25,8 +25,8 @@ namespace WMbusConcentratorLocation
         /// </summary>
         public Dictionary<string, List<Site>> data = new Dictionary<string, List<Site>>();
         /// <summary>
-        /// The same list object as one entry in data, so the reader thread's additions land in the
-        /// stored session directly.
+        /// The same list object as one entry in data, so Interpret's additions land in the stored
+        /// session directly.
         /// </summary>
         private List<Site> currSite;
         private String comPort;
@@ -123,8 +123,8 @@ namespace WMbusConcentratorLocation
         }
 
         /// <summary>
-        /// Runs on the reader thread; grid changes go through Invoke because the controls belong to
-        /// the UI thread.
+        /// Runs on the UI thread: ReadDevice hands each packet over through Invoke, so the lists are
+        /// never changed while a menu or dialog reads them.
         /// </summary>
         void Interpret(byte[] packet, int len)
         {
@@ -202,8 +202,10 @@ namespace WMbusConcentratorLocation
                         if (port != null)
                         {
                             // Closes the old port before opening the new one, so a port that is
-                            // chosen again can be reopened.
+                            // chosen again can be reopened. Its stream goes with it, so a new port
+                            // that fails to open leaves the loop idle, not reading a closed stream.
                             port.Close();
+                            stream = null;
                         }
                         port = new SerialPort(comPort, 19200, Parity.None, 8, StopBits.One);
                         port.Open();
@@ -218,10 +220,13 @@ namespace WMbusConcentratorLocation
                     try
                     {
                         int b = stream.ReadByte();
-                        // End of stream leaves the loop for good; no further packets are read
-                        // until the program restarts.
+                        // End of stream, as when the receiver is unplugged, drops the stream, so
+                        // the loop idles until a port is chosen again.
                         if (b == -1)
-                            break;
+                        {
+                            stream = null;
+                            continue;
+                        }
 
                         switch (state)
                         {
@@ -238,7 +243,7 @@ namespace WMbusConcentratorLocation
                                 if (pos == length)
                                 {
                                     state = 0;
-                                    Interpret(packet, length);
+                                    Invoke(new Action<byte[], int>(Interpret), new object[] { packet, length });
                                     length = 0;
                                     pos = 0;
                                 }
@@ -254,8 +259,10 @@ namespace WMbusConcentratorLocation
                         pos = 0;
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    // Only choosing a port fails here; the message says why it could not be opened.
+                    BeginInvoke(new Action(() => MessageBox.Show(this, e.Message, "Error")));
                 }
             }
         }
@@ -271,9 +278,10 @@ namespace WMbusConcentratorLocation
                 return;
             }
 
-            // Sites are replaced, but excludeMeters is merged rather than cleared, so flags from
-            // the earlier session remain.
-            data.Clear();
+            // Sites are read into a new dictionary that replaces data only once the whole file has
+            // been read, but excludeMeters is merged rather than cleared, so flags from the earlier
+            // session remain.
+            Dictionary<string, List<Site>> sites = new Dictionary<string, List<Site>>();
             Dictionary<string, string> properties = new Dictionary<string, string>();
             foreach (string s in File.ReadAllLines(file.FileName))
             {
@@ -322,16 +330,18 @@ namespace WMbusConcentratorLocation
                         excludeMeters.Add(site.serial, false);
                     }
                 }
-                data[properties[i + ".name"]] = list;
+                sites[properties[i + ".name"]] = list;
             }
             
+            data = sites;
             listSites.Rows.Clear();
             foreach (KeyValuePair<string, List<Site>> p in data)
             {
                 listSites.Rows.Add(new object[] { p.Key, p.Value.Count });
             }
-            // Shows the first site; a file with siteCount=0 leaves no row here to read.
-            loadSite((listSites.Rows[0].Cells[0].Value.ToString()));
+            // Shows the first site; a file with siteCount=0 leaves no site to show.
+            if (listSites.Rows.Count > 0)
+                loadSite((listSites.Rows[0].Cells[0].Value.ToString()));
         }
 
         /// <summary>

@@ -11,6 +11,9 @@ namespace WMbusConcentratorLocation
         [STAThread]
         static void Main()
         {
+            // Mono ends Application.Run on an exception in an event handler, where .NET Framework
+            // offers to continue; showing the error and continuing keeps the sites in memory.
+            Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message, "Error");
             Application.Run(new Form1());
         }
     }

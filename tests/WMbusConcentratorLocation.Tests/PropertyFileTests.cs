@@ -46,5 +46,20 @@ namespace WMbusConcentratorLocation.Tests
                 Assert.Equal(2, form.data["North"][1].count);
             }
         }
+
+        [Fact]
+        public void OpeningAnIncompleteFileKeepsTheSitesInMemory()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "incomplete.prp");
+            File.WriteAllLines(path, new[] { "siteCount=1", "0.meterCount=1", "0.name=Cut" });
+            using (Form1 form = Ui.Start())
+            {
+                Ui.AddSite(form, "Old");
+                Ui.Feed(form, "00000001", 10);
+                Assert.ThrowsAny<System.Exception>(() => Menu(form, "openToolStripMenuItem", "Open", "Open", path));
+                Ui.Feed(form, "00000002", 20);
+                Assert.Equal(new[] { "00000001", "00000002" }, form.data["Old"].Select(s => s.serial));
+            }
+        }
     }
 }
