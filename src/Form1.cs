@@ -53,9 +53,9 @@ namespace WMbusConcentratorLocation
                 textSite.Focus();
                 return;
             }
-            foreach (DataGridViewRow cell in listSites.Rows)
+            foreach (DataGridViewRow row in listSites.Rows)
             {
-                if (cell.Cells[0].Value != null && cell.Cells[0].Value.Equals(site))
+                if (row.Cells[0].Value != null && row.Cells[0].Value.Equals(site))
                 {
                     MessageBox.Show(this, "This site is already contained", "Error");
                     textSite.Focus();
@@ -176,7 +176,7 @@ namespace WMbusConcentratorLocation
         /// <summary>
         /// Frame format: one length byte, then that many bytes that are passed to Interpret.
         /// </summary>
-        private void ReadDevice(object state1)
+        private void ReadDevice(object stateInfo)
         {
             SerialPort port = null;
             Stream stream = null;
@@ -341,7 +341,7 @@ namespace WMbusConcentratorLocation
             }
             // Shows the first site; a file with siteCount=0 leaves no site to show.
             if (listSites.Rows.Count > 0)
-                loadSite((listSites.Rows[0].Cells[0].Value.ToString()));
+                loadSite(listSites.Rows[0].Cells[0].Value.ToString());
         }
 
         /// <summary>
@@ -406,15 +406,15 @@ namespace WMbusConcentratorLocation
 
             // Joined with leading commas, then the first comma is removed: "a" and "b" give "a,b".
             string ex = "", inc = "";
-            foreach (KeyValuePair<string, bool> sb in excludeMeters)
+            foreach (KeyValuePair<string, bool> p in excludeMeters)
             {
-                if (sb.Value)
+                if (p.Value)
                 {
-                    ex += "," + sb.Key;
+                    ex += "," + p.Key;
                 }
                 else
                 {
-                    inc += "," + sb.Key;
+                    inc += "," + p.Key;
                 }
             }
             if (ex.Length > 0) ex = ex.Substring(1);
