@@ -100,7 +100,7 @@ namespace WMbusConcentratorLocation
             {
                 // Indices run from off to off + len - 1, so the caller must keep that range inside
                 // the array.
-                b = bytes[i + off] & 255;
+                b = bytes[i + off];
                 c[j++] = HEX_NUMBERS[b >> 4];
                 c[j++] = HEX_NUMBERS[b & 15];
             }
