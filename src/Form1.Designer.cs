@@ -204,7 +204,7 @@ namespace WMbusConcentratorLocation
             this.listSites.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.listSites.Size = new System.Drawing.Size(175, 355);
             this.listSites.TabIndex = 7;
-            this.listSites.SelectionChanged += new System.EventHandler(this.listSites_SelectedIndexChanged);
+            this.listSites.SelectionChanged += new System.EventHandler(this.listSites_SelectionChanged);
             // 
             // listSites_name
             // 

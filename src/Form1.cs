@@ -433,7 +433,7 @@ namespace WMbusConcentratorLocation
             changeCOM = true;
         }
 
-        private void listSites_SelectedIndexChanged(object sender, EventArgs e)
+        private void listSites_SelectionChanged(object sender, EventArgs e)
         {
             // Mono raises this with no selection when rows are cleared, and before a new row's
             // values are set.
