@@ -43,7 +43,7 @@ namespace WMbusConcentratorLocation
             this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.buttonStart = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.buttonExcludedMeters = new System.Windows.Forms.Button();
             this.listSites = new System.Windows.Forms.DataGridView();
             this.listSites_name = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.listSites_count = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -175,15 +175,15 @@ namespace WMbusConcentratorLocation
             this.buttonStart.UseVisualStyleBackColor = true;
             this.buttonStart.Click += new System.EventHandler(this.buttonStart_Click);
             // 
-            // button1
+            // buttonExcludedMeters
             // 
-            this.button1.Location = new System.Drawing.Point(567, 27);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(98, 23);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Excluded Meters";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonExcludedMeters.Location = new System.Drawing.Point(567, 27);
+            this.buttonExcludedMeters.Name = "buttonExcludedMeters";
+            this.buttonExcludedMeters.Size = new System.Drawing.Size(98, 23);
+            this.buttonExcludedMeters.TabIndex = 6;
+            this.buttonExcludedMeters.Text = "Excluded Meters";
+            this.buttonExcludedMeters.UseVisualStyleBackColor = true;
+            this.buttonExcludedMeters.Click += new System.EventHandler(this.buttonExcludedMeters_Click);
             // 
             // listSites
             // 
@@ -224,7 +224,7 @@ namespace WMbusConcentratorLocation
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(677, 419);
             this.Controls.Add(this.listSites);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonExcludedMeters);
             this.Controls.Add(this.buttonStart);
             this.Controls.Add(this.buttonBestLocation);
             this.Controls.Add(this.comPorts);
@@ -263,7 +263,7 @@ namespace WMbusConcentratorLocation
         private System.Windows.Forms.DataGridViewTextBoxColumn Time;
         private System.Windows.Forms.DataGridViewTextBoxColumn Count;
         private System.Windows.Forms.Button buttonStart;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button buttonExcludedMeters;
         private System.Windows.Forms.DataGridView listSites;
         private System.Windows.Forms.DataGridViewTextBoxColumn listSites_name;
         private System.Windows.Forms.DataGridViewTextBoxColumn listSites_count;

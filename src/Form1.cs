@@ -458,7 +458,7 @@ namespace WMbusConcentratorLocation
             formBest.ShowIt();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonExcludedMeters_Click(object sender, EventArgs e)
         {
             formInEx.ShowIt();
         }

@@ -21,7 +21,7 @@ namespace WMbusConcentratorLocation.Tests
                 meters.SetItemChecked(index, excluded);
                 dialog.Close();
             });
-            Ui.Find<Button>(form, "button1").PerformClick();
+            Ui.Find<Button>(form, "buttonExcludedMeters").PerformClick();
             return wasTicked;
         }
 
