@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace WMbusConcentratorLocation
@@ -22,14 +21,14 @@ namespace WMbusConcentratorLocation
         /// </summary>
         public void ShowIt()
         {
-            ReadDevice(null);
+            RankSites();
             ShowDialog();
         }
         /// <summary>
         /// Collects the serials flagged true in the main form's excludeMeters, then lists each
         /// site with the number of its other meters, the site that sees the most first.
         /// </summary>
-        private void ReadDevice(object state)
+        private void RankSites()
         {
             List<String> exclude = new List<string>();
             foreach (KeyValuePair<string, bool> p in Form1.global.excludeMeters)
